@@ -6,6 +6,7 @@ using System.Web;
 using System.Linq.Expressions;
 using Lanravia.Enum;
 using Lanravia.MySystemData;
+using Lanravia.Models;
 using Lanravia;
 
 namespace Lanravia
@@ -76,7 +77,7 @@ namespace Lanravia
                 }
             }
 
-            grid.AddGridSearch(new GridSearch(DoNetControl.Text, true, "Title", "表单名称", "", 0, "", ""));
+            grid.AddGridSearch(new GridSearch(DoNetControl.Text, true, "Name", "表单名称", "", 0, "", ""));
 
             return grid;
         }
@@ -567,7 +568,7 @@ namespace Lanravia
             string ip = IPUrlHelper.GetIP();
             // Menus are created for every site that is not of copy type and whose CopyWebInfoId
             // equals this site, one set of three per matching site.
-            IList<WebInfo> webList = WebInfoManager.GetAllList(0, li => li.CopyWebType != WebCopyType.Copy && li.CopyWebInfoId == webId);
+            IList<WebInfo> webList = WebInfoManager.GetAllList(0, li => li.CopyWebType != CopyWebType.Copy && li.CopyWebInfoId == webId);
             if (webList != null)
             {
                 foreach (var web in webList)

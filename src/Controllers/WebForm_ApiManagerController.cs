@@ -313,7 +313,7 @@ namespace Lanravia.Controllers
 
             // All matching definitions are loaded, newest ID first. The page and rp values are
             // read but never applied to this query.
-            var result = WebFormTypeManager.GetAllList(0, where, m => m.ID, false);
+            var result = WebFormTypeManager.GetAllList(0, where, m => m.ID, true);
             // Total is sent as 0 while page is passed through, because this list is not paged.
             rss.Set(true, 0, "获取数据成功！", SystemUIHelper.ToResultJson<WebFormType>(WebFormTypeManager.GetGrid(), page, 0, result));
             return rss.SetCurrentPostLang();
