@@ -5,6 +5,7 @@ using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
 using Lanravia.MySystemData;
+using Newtonsoft.Json.Serialization;
 
 namespace Lanravia
 {
@@ -23,6 +24,8 @@ namespace Lanravia
                 config.Routes.MapHttpRoute("ManagerApi", "api/manager/{webId}/{controller}/{action}/{webInfoChannelTypeId}",
                     new { webInfoChannelTypeId = RouteParameter.Optional });
                 config.Formatters.Remove(config.Formatters.XmlFormatter);
+                // The entities are [Serializable] for the cache; JSON binds their properties.
+                config.Formatters.JsonFormatter.SerializerSettings.ContractResolver = new DefaultContractResolver { IgnoreSerializableAttribute = true };
             });
             RouteTable.Routes.MapRoute("Manager", "manager/{webId}/{controller}/{action}/{webInfoChannelTypeId}",
                 new { webInfoChannelTypeId = UrlParameter.Optional });
