@@ -74,10 +74,10 @@ namespace Lanravia.WebForm.Tests
         /// <summary>
         /// Adds a form of site 1 through the back-office API and answers its id.
         /// </summary>
-        public static long NewForm(string title, bool isAppend = true, string extra = "")
+        public static long NewForm(string title, bool isAppend = true, string extra = "&Status=true")
         {
             JObject added = Post("/api/manager/1/WebForm_ApiManager/WebFormTypeAdd",
-                "Title=" + Enc(title) + "&Status=true&Success=" + Enc("谢谢") + "&Fail=" + Enc("失败") + "&IsAppend=" + isAppend + extra);
+                "Title=" + Enc(title) + "&Success=" + Enc("谢谢") + "&Fail=" + Enc("失败") + "&IsAppend=" + isAppend + extra);
             Assert.True((bool)added["success"], (string)added["showMessage"]);
             return Stored<WebFormType>(m => m.WebInfoId == 1 && m.Title == title).Single().ID;
         }
