@@ -182,6 +182,8 @@
             }).fail(failed);
         }
 
+        // Coming back to the list (after an add or edit) shows the rows as they are now.
+        $(window).on('pageshow', function (e) { if (e.originalEvent.persisted) { load(); } });
         prev.on('click', function () { page--; load(); });
         next.on('click', function () { page++; load(); });
         pager.append(prev, ' ', info, ' ', next);
