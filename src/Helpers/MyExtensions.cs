@@ -89,7 +89,7 @@ namespace Lanravia
         /// Converts a posted text to the property type: bool takes true/1/on, an enum its name or
         /// number.
         /// </summary>
-        public static bool TryConvert(string text, Type type, out object value)
+        private static bool TryConvert(string text, Type type, out object value)
         {
             value = null;
             type = Nullable.GetUnderlyingType(type) ?? type;
