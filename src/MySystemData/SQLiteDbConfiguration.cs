@@ -1,3 +1,4 @@
+using System;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Data.Entity.Core.Common;
@@ -20,6 +21,24 @@ namespace Lanravia.MySystemData
             SetProviderFactory("System.Data.SQLite.EF6", SQLiteProviderFactory.Instance);
             SetProviderServices("System.Data.SQLite", (DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)));
             SetProviderFactoryResolver(new ProviderFactoryResolver());
+            SQLiteFunction.RegisterFunction(typeof(CharIndex));
+        }
+
+        /// <summary>
+        /// The CHARINDEX that string.Contains is turned into. It replaces the interop's, which
+        /// compares only the first byte of each UTF-8 character.
+        /// </summary>
+        [SQLiteFunction(Name = "CHARINDEX", Arguments = 2, FuncType = FunctionType.Scalar)]
+        private class CharIndex : SQLiteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (args[0] is DBNull || args[1] is DBNull)
+                {
+                    return DBNull.Value;
+                }
+                return args[1].ToString().IndexOf(args[0].ToString(), StringComparison.Ordinal) + 1;
+            }
         }
 
         private class ProviderFactoryResolver : IDbProviderFactoryResolver

@@ -28,6 +28,14 @@ namespace Lanravia.WebForm.Tests
         }
 
         [Fact]
+        public void SearchWithChineseWordsListsOnlyTitlesHoldingThem()
+        {
+            long formId = Api.NewForm(Api.Unique("报名表二"));
+            Assert.DoesNotContain(formId, Api.Ids(Api.Post(ApiPath + "WebFormTypeList", "Name=" + Api.Enc("报告"))));
+            Assert.Contains(formId, Api.Ids(Api.Post(ApiPath + "WebFormTypeList", "Name=" + Api.Enc("名表"))));
+        }
+
+        [Fact]
         public void AddWithIsAppendStoresDefaultFieldsAndPermissionMenus()
         {
             Assert.Contains("name=\"IsAppend\"", Api.Page("/manager/1/WebForm_Manager/WebFormTypeAdd"));
