@@ -500,14 +500,15 @@ namespace Lanravia
         /// </summary>
         /// <param name="idlist"></param>
         /// <returns></returns>
-        public static ResultModel CopyList(IList<long> idlist)
+        public static ResultModel CopyList(IList<long> idlist, long webId)
         {
             ResultModel result = new ResultModel(Command);
             if (idlist == null || idlist.Count == 0)
             {
                 result.Set(false, 5000, "请选择要复制的信息！"); return result;
             }
-            IList<WebFormParam> models = WebFormParamManager.GetAllList(0, li => idlist.Contains(li.ID));
+            long realId = WebInfoManager.GetRealDataWebId(webId);
+            IList<WebFormParam> models = WebFormParamManager.GetAllList(0, li => idlist.Contains(li.ID) && li.WebFormType.WebInfoId == realId);
             if (models == null || models.Count == 0)
             {
                 result.Set(false, 5002, "请选择要复制的信息！"); return result;

@@ -180,8 +180,9 @@ namespace Lanravia
             // Resets the result after validation so the later Set calls start from a fresh state
             // under this Command.
             result.Set(WebFormTypeManager.Command);
-            // Titles must be unique per site; any existing form with the same title blocks the
-            // insert.
+            // Titles must be unique per data site; any existing form with the same title blocks
+            // the insert.
+            webId = WebInfoManager.GetRealDataWebId(webId);
             WebFormType oldModel = WebFormTypeManager.GetModelbyTitle(webId, model.Title);//用名称获取一个模型
             if (oldModel != null)
             {
@@ -235,7 +236,7 @@ namespace Lanravia
 
             #region 字段验证修改
             result.Set(WebFormTypeManager.Command);
-            WebFormType oldModel = WebFormTypeManager.GetModelbyTitle(webId, model.Title);//用名称获取一个模型
+            WebFormType oldModel = WebFormTypeManager.GetModelbyTitle(WebInfoManager.GetRealDataWebId(webId), model.Title);//用名称获取一个模型
             // A matching title is allowed only when it belongs to the same record being edited.
             if (oldModel != null && oldModel.ID != model.ID)
             {

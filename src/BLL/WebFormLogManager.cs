@@ -187,6 +187,7 @@ namespace Lanravia.BLL
         /// </summary>
         public static WebFormLog GetModelbyId(long webId, long id)
         {
+            webId = WebInfoManager.GetRealDataWebId(webId);
             IList<WebFormLog> list = MySystemDataServiceBase<WebFormLog>.GetAllList(1, li => li.ID == id && li.WebFormType.WebInfoId == webId, m => m.ID);
             return list.Count > 0 ? list[0] : null;
         }
@@ -196,6 +197,7 @@ namespace Lanravia.BLL
         /// </summary>
         public static ResultModel ViewbyId(long webId, long webFormTypeId, long id)
         {
+            webId = WebInfoManager.GetRealDataWebId(webId);
             ResultModel result = new ResultModel(Command);
             IList<WebFormLog> list = MySystemDataServiceBase<WebFormLog>.GetAllList(1, li => li.ID == id && li.WebFormTypeId == webFormTypeId && li.WebFormType.WebInfoId == webId, m => m.ID);
             if (list.Count == 0)
@@ -211,6 +213,7 @@ namespace Lanravia.BLL
         /// </summary>
         public static ResultModel DeleteList(long webId, long webFormTypeId, IList<long> idlist)
         {
+            webId = WebInfoManager.GetRealDataWebId(webId);
             ResultModel result = new ResultModel(Command);
             if (idlist == null || idlist.Count == 0)
             {

@@ -50,7 +50,8 @@ namespace Lanravia.Controllers
             if (model.MaxTime != null)
                 where = where.And(li => li.addTime <= model.MaxTime);
             //关联查询
-            where = where.And(li => li.WebFormType.WebInfoId == webId && li.WebFormTypeId == webInfoChannelTypeId);
+            long realId = WebInfoManager.GetRealDataWebId(webId);
+            where = where.And(li => li.WebFormType.WebInfoId == realId && li.WebFormTypeId == webInfoChannelTypeId);
 
 
             // Newest entries come first, and ID breaks ties between equal addTime values so rows
@@ -253,8 +254,8 @@ namespace Lanravia.Controllers
             else
             {
                 string logTitle = "复制栏目参数[ID:" + JsonHelper.ToJsonString(models) + "]资料";
-                // Unlike delete, CopyList receives no webId, only the selected ids.
-                rss = WebFormParamManager.CopyList(models);
+                // Like delete, CopyList takes only the ids whose forms belong to this site.
+                rss = WebFormParamManager.CopyList(models, webId);
                 if (rss.success)
                 {
                     PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
@@ -352,9 +353,9 @@ namespace Lanravia.Controllers
 
             model.GetPostValue(WebFormTypeManager.GetFormValidator(webId, "1", true).formValidatorArray);
 
-            // The owner is set from the route after reading the post, so a posted WebInfoId does
-            // not take effect.
-            model.WebInfoId = webId;
+            // The owner is set from the route's resolved data site after reading the post, so a
+            // posted WebInfoId does not take effect.
+            model.WebInfoId = WebInfoManager.GetRealDataWebId(webId);
             string logTitle = "添加表单信息信息[" + model.Title + "]";
             rss = WebFormTypeManager.Insert(model, webId);
             if (rss.success) {

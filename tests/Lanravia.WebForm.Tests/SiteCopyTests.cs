@@ -10,9 +10,9 @@ namespace Lanravia.WebForm.Tests
     /// </summary>
     public class SiteCopyTests
     {
-        private static WebInfo NewSite(CopyWebType copyWebType)
+        internal static WebInfo NewSite(CopyWebType copyWebType, long copyWebInfoId = 0)
         {
-            WebInfo site = new WebInfo { Title = Api.Unique("站点"), Status = true, CopyWebType = copyWebType };
+            WebInfo site = new WebInfo { Title = Api.Unique("站点"), Status = true, CopyWebType = copyWebType, CopyWebInfoId = copyWebInfoId };
             Assert.True(MySystemDataServiceBase<WebInfo>.WriteContext.InsertEntity(site));
             return site;
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Net;
+using Lanravia.Enum;
 using Lanravia.Models;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -39,6 +40,8 @@ namespace Lanravia.WebForm.Tests
             string at = Api.Enc(Api.Stored<WebFormLog>(m => m.ID == newest).Single().addTime.ToString("o"));
             Assert.Equal(new[] { newest }, Api.Ids(List(formId, "page=1&MinTime=" + at + "&MaxTime=" + at)));
             Assert.Empty(Api.Ids(Api.Post("/api/manager/99/WebForm_ApiManager/WebFormLogList/" + formId, "page=1")));
+            WebInfo reader = SiteCopyTests.NewSite(CopyWebType.Copy, 1);
+            Assert.Equal(ids.Reverse(), Api.Ids(Api.Post("/api/manager/" + reader.ID + "/WebForm_ApiManager/WebFormLogList/" + formId, "page=1")));
         }
 
         [Fact]

@@ -96,6 +96,7 @@ namespace Lanravia.WebForm.Tests
             long formId = Api.NewForm(Api.Unique("复制"));
             WebFormParam title = Api.Stored<WebFormParam>(m => m.WebFormTypeId == formId && m.Name == "title").Single();
             Assert.Equal(10000, (int)Api.Post(ApiPath + "WebFormParamCopy", "id=")["code"]);
+            Assert.False((bool)Api.Post("/api/manager/99/WebForm_ApiManager/WebFormParamCopy", "id=" + title.ID)["success"]);
             long logs = Api.LogCount();
             Assert.True((bool)Api.Post(ApiPath + "WebFormParamCopy", "id=" + title.ID)["success"]);
             Assert.Equal(logs + 1, Api.LogCount());
