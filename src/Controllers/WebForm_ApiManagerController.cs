@@ -71,7 +71,7 @@ namespace Lanravia.Controllers
         {
             // The result name carries an "API" suffix, unlike the list endpoints.
             ResultModel rss = new ResultModel("WebFormLogDeleteAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // Ids arrive as one comma-separated posted value. A null or empty list is rejected
             // with code 10000 before anything is deleted or logged.
             var models = PostHelper.GetLongList("id", ',');
@@ -85,13 +85,13 @@ namespace Lanravia.Controllers
                 if (rss.success) {
                     // Unlike the other audit entries here, this one also passes the id list itself
                     // to the log.
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormLogLogType.WebFormLogList, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle, models);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormLogLogType.WebFormLogList, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle, models);
                     // On success the manager's content is cleared, so the caller gets no payload
                     // back.
                     rss.content = "";
                 }
                 else
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormLogLogType.WebFormLogList, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage, models);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormLogLogType.WebFormLogList, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage, models);
             }
             return rss.SetCurrentPostLang();
         }
@@ -168,7 +168,7 @@ namespace Lanravia.Controllers
         public ResultModel WebFormParamEdit(long webId)
         {
             ResultModel rss = new ResultModel("WebFormParamEditAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             WebFormParam model = new WebFormParam();
             // A missing id becomes 0, and that value is still passed to Update.
             model.ID = PostHelper.GetLong("id", 0);
@@ -178,12 +178,12 @@ namespace Lanravia.Controllers
             rss = WebFormParamManager.Update(model, webId);
             if (rss.success)
             {
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle);
                 // "location" as content signals a successful edit to the caller.
                 rss.content = "location";
             }
             else
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage);
             return rss.SetCurrentPostLang();
         }
 
@@ -193,7 +193,7 @@ namespace Lanravia.Controllers
         public ResultModel WebFormParamAdd(long webId)
         {
             ResultModel rss = new ResultModel("WebFormParamAddAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             WebFormParam model = new WebFormParam();
 
             model.GetPostValue(WebFormParamManager.GetFormValidator(webId, "1").formValidatorArray);
@@ -205,13 +205,13 @@ namespace Lanravia.Controllers
             rss = WebFormParamManager.Insert(model, webId);
             if (rss.success)
             {
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle);
                 // Success content carries the form id as a query string so the caller can return
                 // to that form's field list.
                 rss.content = "?lid=" + model.WebFormTypeId;
             }
             else
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage);
             return rss.SetCurrentPostLang();
         }
 
@@ -221,7 +221,7 @@ namespace Lanravia.Controllers
         public ResultModel WebFormParamDelete(long webId)
         {
             ResultModel rss = new ResultModel("WebFormParamDeleteAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             var models = PostHelper.GetLongList("id", ',');
             if (models == null || models.Count == 0)
                 rss.Set(false, 10000, "请选择要操作的信息", null);
@@ -229,11 +229,11 @@ namespace Lanravia.Controllers
                 string logTitle = "删除表单参数参数信息[ID:" + JsonHelper.ToJsonString(models) + "]资料";
                 rss = WebFormParamManager.DeleteList(models, webId);
                 if (rss.success) {
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle);
                     rss.content = "";
                 }
                 else
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage);
             }
             return rss.SetCurrentPostLang();
         }
@@ -247,7 +247,7 @@ namespace Lanravia.Controllers
         public ResultModel WebFormParamCopy(long webId)
         {
             ResultModel rss = new ResultModel("WebFormParamCopyAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             var models = PostHelper.GetLongList("id", ',');
             if (models == null || models.Count == 0)
                 rss.Set(false, 10000, "请选择要操作的信息", null);
@@ -258,11 +258,11 @@ namespace Lanravia.Controllers
                 rss = WebFormParamManager.CopyList(models, webId);
                 if (rss.success)
                 {
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle);
                     rss.content = "";
                 }
                 else
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormParamLogType.WebFormParam, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage);
             }
             return rss.SetCurrentPostLang();
         }
@@ -326,7 +326,7 @@ namespace Lanravia.Controllers
         public ResultModel WebFormTypeEdit(long webId)
         {
             ResultModel rss = new ResultModel("WebFormTypeEditAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             WebFormType model = new WebFormType();
             model.ID = PostHelper.GetLong("id", 0);
             string logTitle = "修改表单信息信息[ID:" + model.ID + "]";
@@ -334,11 +334,11 @@ namespace Lanravia.Controllers
             model.GetPostValue(WebFormTypeManager.GetFormValidator(webId, "1", false).formValidatorArray);
             rss = WebFormTypeManager.Update(model, webId);
             if (rss.success) {
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle);
                 rss.content = "location";
             }
             else
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage);
             return rss.SetCurrentPostLang();
         }
 
@@ -348,7 +348,7 @@ namespace Lanravia.Controllers
         public ResultModel WebFormTypeAdd(long webId)
         {
             ResultModel rss = new ResultModel("WebFormTypeAddAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             WebFormType model = new WebFormType();
 
             model.GetPostValue(WebFormTypeManager.GetFormValidator(webId, "1", true).formValidatorArray);
@@ -359,11 +359,11 @@ namespace Lanravia.Controllers
             string logTitle = "添加表单信息信息[" + model.Title + "]";
             rss = WebFormTypeManager.Insert(model, webId);
             if (rss.success) {
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle);
                 rss.content = "location";
             }
             else
-                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage);
+                PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage);
             return rss.SetCurrentPostLang();
         }
 
@@ -373,7 +373,7 @@ namespace Lanravia.Controllers
         public ResultModel WebFormTypeDelete(long webId)
         {
             ResultModel rss = new ResultModel("WebFormTypeDeleteAPI", 0, false);
-            var _interpInfo = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            var adminAuthorize = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             var models = PostHelper.GetLongList("id", ',');
             if (models == null || models.Count == 0)
                 rss.Set(false, 10000, "请选择要操作的信息", null);
@@ -381,11 +381,11 @@ namespace Lanravia.Controllers
                 string logTitle = "删除表单信息信息[ID:" + JsonHelper.ToJsonString(models) + "]资料";
                 rss = WebFormTypeManager.DeleteList(models, webId);
                 if (rss.success) {
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, "成功" + logTitle);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, "成功" + logTitle);
                     rss.content = "";
                 }
                 else
-                    PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, _interpInfo.UserModel.ID, _interpInfo.UserModel.UserName, _interpInfo.UserModel.Name, logTitle + "失败:" + rss.showMessage);
+                    PermissionsLogManager.Insert(PermissionsLogType.WebFormTypeLogType.WebFormType, adminAuthorize.UserModel.ID, adminAuthorize.UserModel.UserName, adminAuthorize.UserModel.Name, logTitle + "失败:" + rss.showMessage);
             }
             return rss.SetCurrentPostLang();
         }
