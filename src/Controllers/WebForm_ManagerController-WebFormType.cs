@@ -32,15 +32,15 @@ namespace Lanravia.Controllers
                 return new HttpNotFoundResult();
             }
             var pagemodel = new ListModel(model, "表单信息设置");
-            var pageUlr = SystemUIHelper.ToHtml(WebFormTypeManager.GetGrid()
+            var pageHtml = SystemUIHelper.ToHtml(WebFormTypeManager.GetGrid()
                 .SetLanguage(model.Language, model.ListSearchTranslate, model.ListButtonTranslate,
                     model.ListGridTranslate, model.AlertTranslate));
-            pagemodel.Content = new HtmlString(pageUlr.Value);
+            pagemodel.Content = new HtmlString(pageHtml.Value);
 
             //运行的顶部脚本
             var pagesb = new StringBuilder();
             pagesb.Append(ScriptHelper.GetInIframeScript(pagemodel.GetSysUrl("main")));
-            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             pagemodel.ScriptCss = new HtmlString(pagesb.ToString());
             return View("~/Views/Manager/List.cshtml", pagemodel);
         }
@@ -72,25 +72,25 @@ namespace Lanravia.Controllers
             // webId.
             if (info != null && info.WebInfoId== WebInfoManager.GetRealDataWebId(webId))
             {
-                var pageUlr = SystemUIHelper.ToSetHtml(
+                var pageHtml = SystemUIHelper.ToSetHtml(
                     WebFormTypeManager.GetFormValidator(webId, "1", false)
                     .SetPostFormValidator("WebForm_ApiManager", "WebFormTypeEdit", "", "", "", false, "")
                     .SetLanguage(model.Language, model.AddEditTranslate), info);
                 //添加内容
-                pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+                pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             }
             else
             {
                 //找不到回传表单
                 info = new WebFormType();
-                var pageUlr = SystemUIHelper.ToSetHtml(
+                var pageHtml = SystemUIHelper.ToSetHtml(
                     WebFormTypeManager.GetFormValidator(webId, "1", false)
                     .SetPostFormValidator("WebForm_ApiManager", "WebFormTypeEdit", "", "", "", false, "")
                     .SetLanguage(model.Language, model.AddEditTranslate), info);
                 //添加内容
-                pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+                pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
                 pagesb.Append(ScriptHelper.GetJqueryScript("Alert('未找到该信息！',3,'back',false,'error',true);") + Environment.NewLine);
             }
             pagemodel.ScriptCss = new HtmlString(pagesb.ToString());
@@ -120,12 +120,12 @@ namespace Lanravia.Controllers
             var info = new WebFormType();
             // Passing true selects the add variant of the form validator. Saving is done by
             // WebFormTypeAdd on WebForm_ApiManager.
-            var pageUlr = SystemUIHelper.ToSetHtml(WebFormTypeManager.GetFormValidator(webId, "1", true)
+            var pageHtml = SystemUIHelper.ToSetHtml(WebFormTypeManager.GetFormValidator(webId, "1", true)
                     .SetPostFormValidator("WebForm_ApiManager", "WebFormTypeAdd", "", "", "", false, "")
                     .SetLanguage(model.Language, model.AddEditTranslate), info);
             //添加内容
-            pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+            pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             pagemodel.ScriptCss = new HtmlString(pagesb.ToString());
             return View("~/Views/Manager/Add.cshtml", pagemodel);
         }

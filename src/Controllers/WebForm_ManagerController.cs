@@ -35,12 +35,12 @@ namespace Lanravia.Controllers
             var pagemodel = new ListModel(model, "表单记录管理列表");
             // The grid holds only this site's form entries. Passing webInfoChannelTypeId narrows
             // it to one channel type, and the default of 0 is passed through unchanged.
-            var pageUlr = SystemUIHelper.ToHtml(WebFormLogManager.GetGrid(webId, webInfoChannelTypeId)
+            var pageHtml = SystemUIHelper.ToHtml(WebFormLogManager.GetGrid(webId, webInfoChannelTypeId)
                 .SetLanguage(model.Language, model.ListSearchTranslate, model.ListButtonTranslate,
                     model.ListGridTranslate, model.AlertTranslate));
             // The value part of the returned pair is the grid markup. The key part is the list of
             // scripts that markup needs, which is merged into the page scripts further down.
-            pagemodel.Content = new HtmlString(pageUlr.Value);
+            pagemodel.Content = new HtmlString(pageHtml.Value);
 
             //运行的顶部脚本
             var pagesb = new StringBuilder();
@@ -49,7 +49,7 @@ namespace Lanravia.Controllers
             pagesb.Append(ScriptHelper.GetInIframeScript(pagemodel.GetSysUrl("main")));
             // The grid's own scripts are merged into the base required list, so shared scripts are
             // not added twice.
-            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             pagemodel.ScriptCss = new HtmlString(pagesb.ToString());
             return View("~/Views/Manager/List.cshtml", pagemodel);
         }
@@ -93,19 +93,19 @@ namespace Lanravia.Controllers
                 }
                 // The view form validator is built with the same "1" argument that the not-found
                 // branch uses. Both branches therefore render the same form layout.
-                var pageUlr = SystemUIHelper.ToViewHtml(WebFormLogManager.GetViewFormValidator(webId, webInfoChannelTypeId, "1"), info);
+                var pageHtml = SystemUIHelper.ToViewHtml(WebFormLogManager.GetViewFormValidator(webId, webInfoChannelTypeId, "1"), info);
                 //添加内容
-                pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+                pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             }
             else
             {
                 //找不到回传表单
                 info = new Models.WebFormLog();
-                var pageUlr = SystemUIHelper.ToViewHtml(WebFormLogManager.GetViewFormValidator(webId, webInfoChannelTypeId, "1"), info);
+                var pageHtml = SystemUIHelper.ToViewHtml(WebFormLogManager.GetViewFormValidator(webId, webInfoChannelTypeId, "1"), info);
                 //添加内容
-                pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+                pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
                 // In the alert call, 'back' makes the browser go back after the alert is shown.
                 pagesb.Append(ScriptHelper.GetJqueryScript("Alert('未找到该信息！',3,'back',false,'error',true);") + Environment.NewLine);
             }
@@ -131,15 +131,15 @@ namespace Lanravia.Controllers
                 return new HttpNotFoundResult();
             }
             var pagemodel = new ListModel(model, "表单参数设置");
-            var pageUlr = SystemUIHelper.ToHtml(WebFormParamManager.GetGrid(webId)
+            var pageHtml = SystemUIHelper.ToHtml(WebFormParamManager.GetGrid(webId)
                 .SetLanguage(model.Language, model.ListSearchTranslate, model.ListButtonTranslate,
                     model.ListGridTranslate, model.AlertTranslate));
-            pagemodel.Content = new HtmlString(pageUlr.Value);
+            pagemodel.Content = new HtmlString(pageHtml.Value);
 
             //运行的顶部脚本
             var pagesb = new StringBuilder();
             pagesb.Append(ScriptHelper.GetInIframeScript(pagemodel.GetSysUrl("main")));
-            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             pagemodel.ScriptCss = new HtmlString(pagesb.ToString());
             return View("~/Views/Manager/List.cshtml", pagemodel);
         }
@@ -172,25 +172,25 @@ namespace Lanravia.Controllers
             // not-found alert as WebFormLogView.
             if (info != null)
             {
-                var pageUlr = SystemUIHelper.ToSetHtml(
+                var pageHtml = SystemUIHelper.ToSetHtml(
                     WebFormParamManager.GetFormValidator(webId, "1")
                     .SetPostFormValidator("WebForm_ApiManager", "WebFormParamEdit", "", "", "", false, "")
                     .SetLanguage(model.Language, model.AddEditTranslate), info);
                 //添加内容
-                pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+                pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             }
             else
             {
                 //找不到回传表单
                 info = new WebFormParam();
-                var pageUlr = SystemUIHelper.ToSetHtml(
+                var pageHtml = SystemUIHelper.ToSetHtml(
                     WebFormParamManager.GetFormValidator(webId, "1")
                     .SetPostFormValidator("WebForm_ApiManager", "WebFormParamEdit", "", "", "", false, "")
                     .SetLanguage(model.Language, model.AddEditTranslate), info);
                 //添加内容
-                pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+                pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+                pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
                 pagesb.Append(ScriptHelper.GetJqueryScript("Alert('未找到该信息！',3,'back',false,'error',true);") + Environment.NewLine);
             }
             pagemodel.ScriptCss = new HtmlString(pagesb.ToString());
@@ -222,12 +222,12 @@ namespace Lanravia.Controllers
             // opened in the context of a particular form type. If lid is missing, the type id is
             // left as whatever GetHelper.GetLong returns for absent input.
             info.WebFormTypeId = GetHelper.GetLong("lid");
-            var pageUlr = SystemUIHelper.ToSetHtml(WebFormParamManager.GetFormValidator(webId, "1")
+            var pageHtml = SystemUIHelper.ToSetHtml(WebFormParamManager.GetFormValidator(webId, "1")
                     .SetPostFormValidator("WebForm_ApiManager", "WebFormParamAdd", "", "", "", false, "")
                     .SetLanguage(model.Language, model.AddEditTranslate), info);
             //添加内容
-            pagemodel.FormItemList = new HtmlString(pageUlr.Value);
-            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageUlr.Key)));
+            pagemodel.FormItemList = new HtmlString(pageHtml.Value);
+            pagesb.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(pageHtml.Key)));
             pagemodel.ScriptCss = new HtmlString(pagesb.ToString());
             return View("~/Views/Manager/Add.cshtml", pagemodel);
         }
