@@ -91,7 +91,7 @@ namespace Lanravia
             // validator.
             webId = WebInfoManager.GetRealDataWebId(webId);
             //表单信息
-            UIContextBase.FormValidator FString = UIContextBase.SimpleFormValidator("基本信息", Command + "_GetFormValidator").SetGroup(groupName)
+            UIContextBase.FormValidator formValidator = UIContextBase.SimpleFormValidator("基本信息", Command + "_GetFormValidator").SetGroup(groupName)
                 .AddFormValidatorItem(op =>
                 {
                     op.Creat("表单名称", "Title", DoNetControl.Text)//创建一个表单名称项目
@@ -145,7 +145,7 @@ namespace Lanravia
             // that acts on IsAppend.
             if (isInsert)
             {
-                FString.AddFormValidatorItem(op =>
+                formValidator.AddFormValidatorItem(op =>
                 {
                     op.Creat("添加默认参数", "IsAppend", DoNetControl.Radio)
                     .SetDefaultValue("")//默认值
@@ -153,7 +153,7 @@ namespace Lanravia
                 });
             }
 
-            return FString;
+            return formValidator;
         }
         public static void RemoveCache()
         {
@@ -205,7 +205,7 @@ namespace Lanravia
                 if (model.IsAppend)
                 {
                     //添加默认信息
-                    Lanravia.DAL.WebFormParamServices.InsertList(WebFormTypeManager.GetDefaultChannelTypeListList(model.ID));
+                    Lanravia.DAL.WebFormParamServices.InsertList(WebFormTypeManager.GetDefaultWebFormParamList(model.ID));
                     //添加默认权限
                     Lanravia.DAL.PermissionsMenuServices.Insert(WebFormTypeManager.GetDefaultPermissionsMenuList(model.ID, webId, model.Title));
                     // Permission menu cache is cleared separately since RemoveCache only covers
@@ -448,17 +448,17 @@ namespace Lanravia
         {
             // Cached per site, form type and group, and cleared by RemoveCache through the Command
             // prefix.
-            UIContextBase.FormValidator FString = (UIContextBase.FormValidator)CacheHelper.Get(Command + "_GetCacheGetAddFormValidator_" + webId + "_" + Id + "_" + groupName);//尝试从缓存中获取一个表单验证
-            if (FString == null)
+            UIContextBase.FormValidator formValidator = (UIContextBase.FormValidator)CacheHelper.Get(Command + "_GetCacheGetAddFormValidator_" + webId + "_" + Id + "_" + groupName);//尝试从缓存中获取一个表单验证
+            if (formValidator == null)
             {
-                FString = UIContextBase.SimpleFormValidator("基本信息", WebFormTypeManager.Command + "_CacheGetAddFormValidator_" + Id).SetGroup(groupName);//创建表单验证
+                formValidator = UIContextBase.SimpleFormValidator("基本信息", WebFormTypeManager.Command + "_CacheGetAddFormValidator_" + Id).SetGroup(groupName);//创建表单验证
                 //获取一个字段列表
                 IList<WebFormParam> paramList = WebFormParamManager.GetCacheList(Id);
                 if (paramList != null)
                 {
                     foreach (WebFormParam paraOne in paramList)
                     {
-                        FString.AddFormValidatorItem(op =>
+                        formValidator.AddFormValidatorItem(op =>
                         {
                             // With no prompt text the fallback is the title followed by a required
                             // notice.
@@ -483,23 +483,23 @@ namespace Lanravia
                     }
                 }
 
-                CacheHelper.Set(Command + "_GetCacheGetAddFormValidator_" + webId + "_" + Id + "_" + groupName, FString);
+                CacheHelper.Set(Command + "_GetCacheGetAddFormValidator_" + webId + "_" + Id + "_" + groupName, formValidator);
             }
-            return FString;
+            return formValidator;
         }
         public static UIContextBase.FormValidator GetCacheGetViewFormValidator(long webId, long Id, string groupName)
         {
-            UIContextBase.FormValidator FString = (UIContextBase.FormValidator)CacheHelper.Get(Command + "_GetCacheGetViewFormValidator_" + webId + "_" + Id + "_" + groupName);//尝试从缓存中获取一个表单验证
-            if (FString == null)
+            UIContextBase.FormValidator formValidator = (UIContextBase.FormValidator)CacheHelper.Get(Command + "_GetCacheGetViewFormValidator_" + webId + "_" + Id + "_" + groupName);//尝试从缓存中获取一个表单验证
+            if (formValidator == null)
             {
-                FString = UIContextBase.SimpleFormValidator("基本信息", WebFormTypeManager.Command + "_CacheGetViewFormValidator_" + Id).SetGroup(groupName);//创建表单验证
+                formValidator = UIContextBase.SimpleFormValidator("基本信息", WebFormTypeManager.Command + "_CacheGetViewFormValidator_" + Id).SetGroup(groupName);//创建表单验证
                 //获取一个字段列表
                 IList<WebFormParam> paramList = WebFormParamManager.GetCacheList(Id);
                 if (paramList != null)
                 {
                     foreach (WebFormParam paraOne in paramList)
                     {
-                        FString.AddFormValidatorItem(op =>
+                        formValidator.AddFormValidatorItem(op =>
                         {
                             // Editable input controls are shown as labels in the view form; other
                             // control types keep their own control but are disabled and read-only
@@ -552,9 +552,9 @@ namespace Lanravia
                         });
                     }
                 }
-                CacheHelper.Set(Command + "_GetCacheGetViewFormValidator_" + webId + "_" + Id + "_" + groupName, FString);
+                CacheHelper.Set(Command + "_GetCacheGetViewFormValidator_" + webId + "_" + Id + "_" + groupName, formValidator);
             }
-            return FString;
+            return formValidator;
         }
         public static long GetCount(Expression<Func<WebFormType, bool>> linqWhere = null)
         {
@@ -625,14 +625,14 @@ namespace Lanravia
         /// Default fields for a new form: a required contact text field and an optional content
         /// editor with no upper length limit.
         /// </summary>
-        public static List<WebFormParam> GetDefaultChannelTypeListList (long webCtID)
+        public static List<WebFormParam> GetDefaultWebFormParamList(long webCtID)
         {
             DateTime date = TimeHelper.Now;
             string ip = IPUrlHelper.GetIP();
             return new List<WebFormParam>()
             {
                 new WebFormParam(){WebFormTypeId=webCtID,Name="title",Title="联系人",DoNetControl=DoNetControl.Text,Pid=100,Param="",OnShow="请输入联系人",IsDisabled=false,IsRequired=true,FormValidType=FormValidType.Fixedlength,MinLength="1",MaxLength="50",LengthError="联系人请输入50字符以内",ValidList=RegexEnum.None,ValidError="",AddTime=date,AddIp=ip},
-                new WebFormParam(){WebFormTypeId=webCtID,Name="comment",Title="内容",DoNetControl=DoNetControl.EditorValue,Pid=1000,Param="",OnShow="请输入内容",IsDisabled=false,IsRequired=false,FormValidType=FormValidType.Fixedlength,MinLength="0",MaxLength=long.MaxValue+"",LengthError="内容请输入9223372036854775807字符以内",ValidList=RegexEnum.None,ValidError="",AddTime=date,AddIp=ip},
+                new WebFormParam(){WebFormTypeId=webCtID,Name="comment",Title="内容",DoNetControl=DoNetControl.EditorValue,Pid=1000,Param="",OnShow="请输入内容",IsDisabled=false,IsRequired=false,FormValidType=FormValidType.Fixedlength,MinLength="0",MaxLength=long.MaxValue+"",LengthError="内容请输入"+long.MaxValue+"字符以内",ValidList=RegexEnum.None,ValidError="",AddTime=date,AddIp=ip},
             };
         }
     }
