@@ -465,25 +465,25 @@ namespace Lanravia
                 result.Set(false, 4000, "请选择要删除的信息！"); return result;
             }
             Dictionary<long, string> formTypeDic = WebFormTypeManager.GetDictionaryList(WebInfoManager.GetRealDataWebId(webId));
-            List<long> parentId = new List<long>();
+            List<long> formTypeIds = new List<long>();
             if (formTypeDic != null)
             {
                 foreach (KeyValuePair<long, string> itemForm in formTypeDic)
                 {
-                    parentId.Add(itemForm.Key);
+                    formTypeIds.Add(itemForm.Key);
                 }
             }
-            IList<WebFormParam> models = WebFormParamManager.GetAllList(0, li => parentId.Contains(li.WebFormTypeId) && idlist.Contains(li.ID));
+            IList<WebFormParam> models = WebFormParamManager.GetAllList(0, li => formTypeIds.Contains(li.WebFormTypeId) && idlist.Contains(li.ID));
             if (models == null || models.Count == 0)
             {
                 result.Set(false, 4000, "请选择要删除的信息！"); return result;
             }
-            List<long> parentIds = new List<long>();
+            List<long> deleteList = new List<long>();
             foreach (WebFormParam li in models)
             {
-                parentIds.Add(li.ID);
+                deleteList.Add(li.ID);
             }
-            if (WebFormParamServices.DeleteList(parentIds))
+            if (WebFormParamServices.DeleteList(deleteList))
             {
                 RemoveCache();
                 result.Set(true, 3004, "操作成功！");

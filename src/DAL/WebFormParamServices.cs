@@ -128,12 +128,12 @@ namespace Lanravia.DAL
         /// List batch batch insert action
         /// Not supported Guid primary key
         /// </summary>
-        /// <param name="model">To add list</param>
+        /// <param name="list">To add list</param>
         /// <returns>Whether to insert success</returns>
-        public static bool InsertList(IList<WebFormParam> model)
+        public static bool InsertList(IList<WebFormParam> list)
         {
             // A false result gives no way to tell which items in the list were affected.
-            return WriteContext.InsertListEntity(model);
+            return WriteContext.InsertListEntity(list);
         }
 
 
