@@ -52,11 +52,10 @@ namespace Lanravia.Controllers
         [Route("api/web/FormFile")]
         [Description("上传文件")]
         public ResultModel UserFile() {
-            ResultModel rss = new ResultModel("UserFile", 0, false);
             // Reads only the file posted under the name "Filedata". Any other field name yields no
             // file.
-            HttpPostedFile files = System.Web.HttpContext.Current.Request.Files["Filedata"];
-            return WebFormLogManager.UploadFormFile(files).SetCurrentPostLang();
+            HttpPostedFile file = System.Web.HttpContext.Current.Request.Files["Filedata"];
+            return WebFormLogManager.UploadFormFile(file).SetCurrentPostLang();
 
         }
         #endregion
